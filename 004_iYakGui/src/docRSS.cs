@@ -1,0 +1,13 @@
+using System;
+
+
+namespace iYakGui
+{
+	[Serializable()]
+	public class docRSS : docBase
+	{
+		public docRSS()
+		{
+		}
+	}
+}
