@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 
+using iYakGui.Auxillary;
+
 namespace iYakGui
 {
 	[Serializable()]

@@ -26,6 +26,14 @@ namespace iYakGui.Utils
 		private int intWriteSpeed;
 		private bool testMode;
 		
+		public CDWriter()
+		{
+			burner = new AudioCDWriter2Class();
+			burner.ErrorEx += AudioCDWriter2_ErrorEx;
+			burner.OperationProgress += AudioCDWriter2_OperationProgress;
+			burner.MediaChange += AudioCDWriter2_MediaChange;
+		}
+
 
 		public bool IsBurnerReady(out string argMessage)
 		{

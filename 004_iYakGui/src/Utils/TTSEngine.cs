@@ -246,7 +246,7 @@ namespace iYakGui.Utils
 		public void Dispose()
 		{
 			Debug.WriteLine("disposing cd TTS Engine");
-			if(Voice != null) Marshal.ReleaseComObject(Voice);
+			if(Voice != null && Marshal.IsComObject(Voice)) Marshal.ReleaseComObject(Voice);
 
 			Voice = null;
 		}

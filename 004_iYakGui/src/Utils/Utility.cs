@@ -5,6 +5,8 @@ using System.Text;
 using System.Runtime.Serialization.Formatters.Binary;
 using Microsoft.Win32;
 
+using iYakGui.Auxillary;
+
 namespace iYakGui.Utils
 {
 	public class Utility
