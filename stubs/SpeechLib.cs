@@ -207,7 +207,7 @@ namespace SpeechLib
 				if (argWav != null && !paused)
 				{
 					SpWaveFormatEx format = argStream.Format.GetWaveFormatEx();
-					finish(start("sox", String.Format("-t wav \"{0}\" -r {1} -c {2} -b {3} -t wav \"{4}\"",
+					finish(start("sox", String.Format("-R -t wav \"{0}\" -r {1} -c {2} -b {3} -t wav \"{4}\"",
 						argWav, format.SamplesPerSec, format.Channels, format.BitsPerSample, argStream.path), null));
 					position = new FileInfo(argStream.path).Length;
 				}
