@@ -182,28 +182,29 @@ namespace SpeechLib
 			if (Voice is EspeakVoiceToken) arguments += " -v " + ((EspeakVoiceToken)Voice).language;
 			if (wav != null) arguments += " -w \"" + wav + "\"";
 			int number;
+			Process process;
 			lock (sync)
 			{
+				process = speaker = start("espeak-ng", arguments, Text);
 				number = ++streamNumber;
 				speaking = true;
 				paused = false;
 				failure = null;
-				speaker = start("espeak-ng", arguments, Text);
 			}
-			Thread worker = new Thread(delegate() { speakToEnd(number, stream, wav); });
+			Thread worker = new Thread(delegate() { speakToEnd(number, process, stream, wav); });
 			worker.IsBackground = true;
 			worker.Start();
 			if ((Flags & SpeechVoiceSpeakFlags.SVSFlagsAsync) == 0) WaitUntilDone(Timeout.Infinite);
 			return number;
 		}
 
-		private void speakToEnd(int argNumber, SpFileStream argStream, string argWav)
+		private void speakToEnd(int argNumber, Process argSpeaker, SpFileStream argStream, string argWav)
 		{
 			Exception error = null;
 			long position = 0;
 			try
 			{
-				finish(speaker);
+				finish(argSpeaker);
 				if (argWav != null && !paused)
 				{
 					SpWaveFormatEx format = argStream.Format.GetWaveFormatEx();
