@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using iYakGui;
 using Xunit;
 
+[Collection("WinForms")]
 public class AboutTests
 {
 	[Fact]

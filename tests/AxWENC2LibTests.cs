@@ -4,6 +4,7 @@ using AxWENC2Lib;
 using WENC2Lib;
 using Xunit;
 
+[Collection("WinForms")]
 public class AxWENC2LibTests
 {
 	[Fact]
