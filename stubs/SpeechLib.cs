@@ -208,8 +208,11 @@ namespace SpeechLib
 				if (argWav != null && !paused)
 				{
 					SpWaveFormatEx format = argStream.Format.GetWaveFormatEx();
-					finish(start("sox", String.Format("-R -t wav \"{0}\" -r {1} -c {2} -b {3} -t wav \"{4}\"",
-						argWav, format.SamplesPerSec, format.Channels, format.BitsPerSample, argStream.path), null));
+					// For an empty text espeak-ng writes nothing: the stream gets a WAV without samples.
+					bool spoken = new FileInfo(argWav).Length > 0;
+					finish(start("sox", String.Format("-R {0} -r {1} -c {2} -b {3} -t wav \"{4}\"{5}",
+						spoken ? "-t wav \"" + argWav + "\"" : "-n", format.SamplesPerSec, format.Channels,
+						format.BitsPerSample, argStream.path, spoken ? "" : " trim 0 0"), null));
 					position = new FileInfo(argStream.path).Length;
 				}
 			}
