@@ -86,6 +86,31 @@ public class DocumentTests
 	}
 
 	[Fact]
+	public void GetHtmlKeepsAnHttpsAddress()
+	{
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		int firstByte = -1;
+		Thread accept = new Thread(() =>
+		{
+			try
+			{
+				using (TcpClient connection = server.AcceptTcpClient())
+					firstByte = connection.GetStream().ReadByte();
+			}
+			catch (SocketException)
+			{
+			}
+		});
+		accept.Start();
+		GetTextEventArgs e = Fetch("https://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+		server.Stop();
+		accept.Join(5000);
+		Assert.Equal(0x16, firstByte); // the TLS handshake reached this machine
+		Assert.Equal(GetTextEventArgs.EventType.error, e.type);
+	}
+
+	[Fact]
 	public void GetHtmlRaisesErrorWhereNothingListens()
 	{
 		GetTextEventArgs e = Fetch("http://127.0.0.1:" + FreePort() + "/");

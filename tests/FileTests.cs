@@ -42,6 +42,9 @@ public class FileTests : IDisposable
 			Assert.Equal(session[i].text, read[i].text);
 		}
 		Assert.Null(Utility.GetObject(textFile));
+		string foreign = Path.Combine(folder, "foreign.bin");
+		Utility.SaveObject(new Version(1, 2), foreign);
+		Assert.Null(Utility.GetObject(foreign));
 	}
 
 	[Fact]

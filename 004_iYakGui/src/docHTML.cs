@@ -49,6 +49,7 @@ namespace iYakGui
 
 			//remove all remaining tags
 			r = this.ApplyRegex(r, "(?s)<(.|\n)*?>");
+			r = this.ApplyRegex(r, "(?i)&nbsp;|&#160;", " ");
 			r = this.ApplyRegex(r, "&#?\\w{2,};");
 			//bunch whitespace together...
 			r = this.ApplyRegex(r, "(?s)\\s{2,}", " ");

@@ -101,10 +101,16 @@ namespace iYakGui.Utils
 				
 				eMode = SpeechStreamFileMode.SSFMCreateForWrite;
 				fileStream.Open(argPath.ToString(), eMode, false);
-				Voice.AudioOutputStream = fileStream;
-				Voice.Speak(argText, SpFlags);
-				Voice.WaitUntilDone(Timeout.Infinite); 
-				fileStream.Close();
+				try
+				{
+					Voice.AudioOutputStream = fileStream;
+					Voice.Speak(argText, SpFlags);
+					Voice.WaitUntilDone(Timeout.Infinite); 
+				}
+				finally
+				{
+					fileStream.Close();
+				}
 				
 			}
 			catch(System.Runtime.InteropServices.COMException e)

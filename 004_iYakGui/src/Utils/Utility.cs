@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Collections;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Microsoft.Win32;
 
@@ -128,6 +131,7 @@ namespace iYakGui.Utils
 			{
 				trackStream = File.OpenRead(argFileName);
 				deserializer = new BinaryFormatter();
+				deserializer.Binder = new SavedTypeBinder();
 				try
 				{
 					tList = (docBaseCollection)deserializer.Deserialize(trackStream);
@@ -160,6 +164,7 @@ namespace iYakGui.Utils
 
 				bStream = File.OpenRead(argFileName);
 				deserializer = new BinaryFormatter();
+				deserializer.Binder = new SavedTypeBinder();
 				object o;
 				try
 				{
@@ -339,7 +344,7 @@ namespace iYakGui.Utils
 			RegistryKey k;
 			string enVer;
 			bool hasWME = false;
-			k = Registry.LocalMachine.OpenSubKey(R_WMENC, true);
+			k = Registry.LocalMachine.OpenSubKey(R_WMENC, false);
 			if(k != null)
 			{
 				enVer = (string)k.GetValue("Version");
@@ -347,6 +352,24 @@ namespace iYakGui.Utils
 					hasWME = true;
 			}
 			return hasWME;
+		}
+
+		/// <summary>
+		/// Lets a session or settings file name only the types that the program saves there.
+		/// </summary>
+		private class SavedTypeBinder : SerializationBinder
+		{
+			private static readonly Type[] savedTypes = { typeof(docBaseCollection), typeof(ArrayList), typeof(docBase), typeof(docText), typeof(docHTML), typeof(docRSS), typeof(AppSettings) };
+
+			public override Type BindToType(string argAssemblyName, string argTypeName)
+			{
+				foreach(Type t in savedTypes)
+				{
+					if(t.FullName == argTypeName && t.Assembly.GetName().Name == new AssemblyName(argAssemblyName).Name)
+						return t;
+				}
+				throw new SerializationException("Type not allowed in a saved file: " + argTypeName);
+			}
 		}
 	}
 	/// <summary>

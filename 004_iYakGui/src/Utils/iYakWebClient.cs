@@ -32,8 +32,8 @@ namespace iYakGui.Utils
 
 			try
 			{	
-				// check to see if proper http:// is at front of url
-				regEx = new Regex(@"^[h|H][t|T][t|T][p|P]:\/\/.*$");
+				// check to see if proper http:// or https:// is at front of url
+				regEx = new Regex(@"^[h|H][t|T][t|T][p|P][s|S]?:\/\/.*$");
 				if(!regEx.IsMatch(argURL)) { argURL = "http://" + argURL; }
 
 				wc = new WebClient();
