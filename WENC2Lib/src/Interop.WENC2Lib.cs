@@ -28,7 +28,7 @@ namespace WENC2Lib {
 			byte[] g= new byte[]{ 77, 230, 160, 143, 31, 62, 241, 65, 148, 68, 36, 255, 118, 96, 182, 127 };
             iid = new System.Guid(g);
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pCP);
-            m_ConnectionPoint = ((UCOMIConnectionPoint)(pCP));
+            m_ConnectionPoint = pCP;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

@@ -100,7 +100,7 @@ namespace iYakGui.Utils
 				if(System.IO.File.Exists(argPath))System.IO.File.Delete(argPath);
 				
 				eMode = SpeechStreamFileMode.SSFMCreateForWrite;
-				fileStream.Open(argPath.ToString(), eMode, false);
+				fileStream.Open(argPath, eMode, false);
 				try
 				{
 					Voice.AudioOutputStream = fileStream;
@@ -133,27 +133,25 @@ namespace iYakGui.Utils
 			
 			Hashtable voices = new Hashtable();
 
-			string foo;
-			int howMany;
-			int eIxD = 0;
+			string voiceDesc;
+			int voiceIndex = 0;
 
 			try
 			{
 				openVoice();
 		
-				howMany = Voice.GetVoices("","").Count;
 				foreach(ISpeechObjectToken spToken in Voice.GetVoices("",""))
 				{
-					foo = spToken.GetDescription(0);
-					if(foo.Length > 0)
+					voiceDesc = spToken.GetDescription(0);
+					if(voiceDesc.Length > 0)
 					{
-						if(!voices.ContainsKey(foo))
+						if(!voices.ContainsKey(voiceDesc))
 						{
-							voices.Add(spToken.GetDescription(0),eIxD);
+							voices.Add(spToken.GetDescription(0),voiceIndex);
 						}
 					}
 					
-					eIxD ++;
+					voiceIndex ++;
 				}
 
 				return voices;
@@ -182,16 +180,16 @@ namespace iYakGui.Utils
 
 		public void SetVoice(int argVoiceIndex)
 		{
-			string foo = "";
+			string voiceDesc = "";
 			try
 			{
 				openVoice();
 		
-				foo = Voice.GetVoices("","").Item(argVoiceIndex).GetDescription(0);
-				if(foo.Length > 0)
+				voiceDesc = Voice.GetVoices("","").Item(argVoiceIndex).GetDescription(0);
+				if(voiceDesc.Length > 0)
 				{
 					Voice.Voice = Voice.GetVoices("","").Item(argVoiceIndex);
-					defaultVoice = foo;
+					defaultVoice = voiceDesc;
 				}
 			}
 			catch(Exception e)
